@@ -18,16 +18,18 @@ namespace DAL.Example
 			MySqlDbType[] types = new MySqlDbType[] { MySqlDbType.Int32, MySqlDbType.String, MySqlDbType.Date, MySqlDbType.Bit, MySqlDbType.Decimal };
 			Console.WriteLine("CRUD insert: " + AcessoBD.CRUD(sqlInsert, names, types, new object[] { 1, "Ana", new DateTime(1990, 5, 1), true, 10.5m }));
 			Console.WriteLine("CRUD insert: " + AcessoBD.CRUD(sqlInsert, names, types, new object[] { 2, "Bruno", new DateTime(1985, 12, 24), false, 20.25m }));
+			string[] idName = new string[] { "@id" };
+			MySqlDbType[] idType = new MySqlDbType[] { MySqlDbType.Int32 };
 			DataTable dataTable = AcessoBD.GetDataTable("SELECT * FROM exemplo ORDER BY id");
 			Console.WriteLine("GetDataTable: " + dataTable.Rows.Count + " rows");
 			foreach (DataRow row in dataTable.Rows)
 			{
 				Console.WriteLine("  " + string.Join(" | ", row.ItemArray));
 			}
-			DataTable dataTable1 = AcessoBD.GetDataTable("SELECT nome FROM exemplo WHERE id = @id", new string[] { "@id" }, new MySqlDbType[] { MySqlDbType.Int32 }, new object[] { 2 });
+			DataTable dataTable1 = AcessoBD.GetDataTable("SELECT nome FROM exemplo WHERE id = @id", idName, idType, new object[] { 2 });
 			Console.WriteLine("GetDataTable with @id = 2: " + dataTable1.Rows.Count + " row, nome " + dataTable1.Rows[0]["nome"]);
 			Console.WriteLine("SelectScalar count: " + AcessoBD.SelectScalar("SELECT COUNT(*) FROM exemplo"));
-			Console.WriteLine("SelectScalar with @id = 1: " + AcessoBD.SelectScalar("SELECT nome FROM exemplo WHERE id = @id", new string[] { "@id" }, new MySqlDbType[] { MySqlDbType.Int32 }, new object[] { 1 }));
+			Console.WriteLine("SelectScalar with @id = 1: " + AcessoBD.SelectScalar("SELECT nome FROM exemplo WHERE id = @id", idName, idType, new object[] { 1 }));
 			Console.WriteLine("ExecuteScalar sum: " + AcessoBD.ExecuteScalar("SELECT SUM(saldo) FROM exemplo"));
 			using (IDataReader dataReader = AcessoBD.ExecuteReader("SELECT id, nome FROM exemplo ORDER BY id"))
 			{
@@ -38,7 +40,7 @@ namespace DAL.Example
 			}
 			DataSet dataSet = AcessoBD.ExecuteDataSet("SELECT * FROM exemplo");
 			Console.WriteLine("ExecuteDataSet: " + dataSet.Tables.Count + " table, " + dataSet.Tables[0].Rows.Count + " rows");
-			Console.WriteLine("CRUD delete: " + AcessoBD.CRUD("DELETE FROM exemplo WHERE id = @id", new string[] { "@id" }, new MySqlDbType[] { MySqlDbType.Int32 }, new object[] { 1 }));
+			Console.WriteLine("CRUD delete: " + AcessoBD.CRUD("DELETE FROM exemplo WHERE id = @id", idName, idType, new object[] { 1 }));
 			using (MySqlConnection dbConnection = AcessoBD.GetDbConnection())
 			{
 				Console.WriteLine("GetDbConnection: " + dbConnection.State + ", server " + dbConnection.ServerVersion);

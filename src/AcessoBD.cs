@@ -34,8 +34,7 @@ namespace DAL
 			catch (Exception exception1)
 			{
 				ProjectData.SetProjectError(exception1);
-				Exception exception = exception1;
-				throw exception;
+				throw exception1;
 			}
 			return dbConnection;
 		}
@@ -63,8 +62,7 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
-					throw exception;
+					throw exception1;
 				}
 			}
 			finally
@@ -96,8 +94,7 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
-					throw exception;
+					throw exception1;
 				}
 				num = num1;
 			}
@@ -133,8 +130,7 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
-					throw exception;
+					throw exception1;
 				}
 				dataSet = dataSet1;
 			}
@@ -165,8 +161,7 @@ namespace DAL
 			catch (Exception exception1)
 			{
 				ProjectData.SetProjectError(exception1);
-				Exception exception = exception1;
-				throw exception;
+				throw exception1;
 			}
 			return dataSet;
 		}
@@ -196,7 +191,6 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
 					throw;
 				}
 			}
@@ -228,7 +222,6 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
 					throw;
 				}
 			}
@@ -262,7 +255,6 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
 					throw;
 				}
 			}
@@ -292,7 +284,6 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
 					throw;
 				}
 			}
@@ -324,7 +315,6 @@ namespace DAL
 				catch (Exception exception1)
 				{
 					ProjectData.SetProjectError(exception1);
-					Exception exception = exception1;
 					throw;
 				}
 			}
@@ -367,8 +357,7 @@ namespace DAL
 			catch (Exception exception1)
 			{
 				ProjectData.SetProjectError(exception1);
-				Exception exception = exception1;
-				throw exception;
+				throw exception1;
 			}
 			return num;
 		}
@@ -435,8 +424,7 @@ namespace DAL
 			catch (Exception exception1)
 			{
 				ProjectData.SetProjectError(exception1);
-				Exception exception = exception1;
-				throw exception;
+				throw exception1;
 			}
 		}
 	}

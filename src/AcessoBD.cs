@@ -69,7 +69,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return dataReader;
@@ -102,7 +102,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return num;
@@ -138,7 +138,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return dataSet;
@@ -198,7 +198,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return dataTable;
@@ -229,7 +229,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return dataTable;
@@ -262,7 +262,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return str;
@@ -291,7 +291,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return str;
@@ -322,7 +322,7 @@ namespace DAL
 			{
 				if (dbConnection != null)
 				{
-					((IDisposable)dbConnection).Dispose();
+					dbConnection.Dispose();
 				}
 			}
 			return obj;
@@ -350,7 +350,7 @@ namespace DAL
 				{
 					if (dbConnection != null)
 					{
-						((IDisposable)dbConnection).Dispose();
+						dbConnection.Dispose();
 					}
 				}
 			}

@@ -27,9 +27,8 @@ namespace DAL
 			MySqlConnection dbConnection;
 			try
 			{
-				MySqlConnection dbConnection1 = new MySqlConnection(ConfigurationManager.ConnectionStrings["ConxaoMySQLDesenv"].ConnectionString);
-				dbConnection1.Open();
-				dbConnection = dbConnection1;
+				dbConnection = new MySqlConnection(ConfigurationManager.ConnectionStrings["ConxaoMySQLDesenv"].ConnectionString);
+				dbConnection.Open();
 			}
 			catch (Exception exception1)
 			{
@@ -77,8 +76,7 @@ namespace DAL
 
 		public static int ExecuteNonQuery(string sql)
 		{
-			int num;
-			int num1 = -1;
+			int num = -1;
 			MySqlConnection dbConnection = AcessoBD.GetDbConnection();
 			try
 			{
@@ -88,7 +86,7 @@ namespace DAL
 					{
 						// This is the number of affected rows. The -1 set above is only returned
 						// if no statement result replaces it.
-						num1 = mySqlCommand.ExecuteNonQuery();
+						num = mySqlCommand.ExecuteNonQuery();
 					}
 				}
 				catch (Exception exception1)
@@ -96,7 +94,6 @@ namespace DAL
 					ProjectData.SetProjectError(exception1);
 					throw exception1;
 				}
-				num = num1;
 			}
 			finally
 			{
@@ -111,7 +108,6 @@ namespace DAL
 		public static DataSet ExecuteDataSet(string sql)
 		{
 			DataSet dataSet;
-			DataSet dataSet1 = null;
 			MySqlConnection dbConnection = AcessoBD.GetDbConnection();
 			try
 			{
@@ -120,11 +116,11 @@ namespace DAL
 					using (MySqlCommand mySqlCommand = new MySqlCommand(sql, dbConnection))
 					using (MySqlDataAdapter mySqlDataAdapter = new MySqlDataAdapter(mySqlCommand))
 					{
-						dataSet1 = new DataSet();
+						dataSet = new DataSet();
 						// Fill opens and closes the connection only when it finds it closed. Here
 						// it is already open, so it stays open until the finally block disposes
 						// it.
-						mySqlDataAdapter.Fill(dataSet1);
+						mySqlDataAdapter.Fill(dataSet);
 					}
 				}
 				catch (Exception exception1)
@@ -132,7 +128,6 @@ namespace DAL
 					ProjectData.SetProjectError(exception1);
 					throw exception1;
 				}
-				dataSet = dataSet1;
 			}
 			finally
 			{

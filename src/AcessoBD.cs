@@ -371,7 +371,7 @@ namespace DAL
 					// parameters.
 					if (parameterNames != null)
 					{
-						int num = (int)parameterNames.Length - 1;
+						int num = parameterNames.Length - 1;
 						for (int i = 0; i <= num; i++)
 						{
 							if (tipo[i] == MySqlDbType.Int32)

@@ -26,8 +26,8 @@ namespace DAL.Example
 			{
 				Console.WriteLine("  " + string.Join(" | ", row.ItemArray));
 			}
-			DataTable dataTable1 = AcessoBD.GetDataTable("SELECT nome FROM exemplo WHERE id = @id", idName, idType, new object[] { 2 });
-			Console.WriteLine("GetDataTable with @id = 2: " + dataTable1.Rows.Count + " row, nome " + dataTable1.Rows[0]["nome"]);
+			DataTable dataTableById = AcessoBD.GetDataTable("SELECT nome FROM exemplo WHERE id = @id", idName, idType, new object[] { 2 });
+			Console.WriteLine("GetDataTable with @id = 2: " + dataTableById.Rows.Count + " row, nome " + dataTableById.Rows[0]["nome"]);
 			Console.WriteLine("SelectScalar count: " + AcessoBD.SelectScalar("SELECT COUNT(*) FROM exemplo"));
 			Console.WriteLine("SelectScalar with @id = 1: " + AcessoBD.SelectScalar("SELECT nome FROM exemplo WHERE id = @id", idName, idType, new object[] { 1 }));
 			Console.WriteLine("ExecuteScalar sum: " + AcessoBD.ExecuteScalar("SELECT SUM(saldo) FROM exemplo"));
